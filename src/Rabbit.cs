@@ -1,0 +1,70 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Hops 0.25 units up slowly and drops three times faster, repeating forever once started.
+/// </summary>
+public class Rabbit : MonoBehaviour
+{
+    bool goJump;
+    bool jumpPerfomed;
+
+    Vector3 stP, enP;
+
+    float y;
+
+    void Start()
+    {
+        stP = transform.position;
+        enP = new Vector3(stP.x, stP.y + 0.25f, stP.z);
+    }
+
+    void Update()
+    {
+        if (goJump)
+        {
+            J();
+            Debug.Log(gameObject.name + " " + goJump.ToString());
+        }
+    }
+
+    void J()
+    {
+        float sp = 7;
+
+        Vector3 pos = transform.position;
+        float newY = pos.y + y;
+        // Clamping keeps the rabbit between its start height and 0.25 above it even as y
+        // overshoots.
+        newY = Mathf.Clamp(newY, stP.y, enP.y);
+
+        Vector3 jump = new Vector3(pos.x, newY, pos.z);
+        if (!jumpPerfomed)
+        {
+            // Rise rate grows by 1/7 per second each second, so the climb accelerates.
+            y += Time.deltaTime / sp;
+            jumpPerfomed = jump.y >= enP.y;
+        }
+        else
+        {
+            // Fall uses sp/3, three times the rise rate.
+            y -= Time.deltaTime / (sp / 3);
+            jumpPerfomed = jump.y <= stP.y ? false : true;
+        }
+        transform.position = jump;
+    }
+
+    public void StartJumping(float t)
+    {
+        StartCoroutine(Jump(t));
+    }
+
+    IEnumerator Jump(float time)
+    {
+        // Delay in seconds before hopping begins; calling again only restarts an already running
+        // hop.
+        yield return new WaitForSeconds(time);
+        goJump = true;
+    }
+}
