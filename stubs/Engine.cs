@@ -1,117 +1,84 @@
-// Stand-in for the Unity engine's player loop: the frames, the physics and trigger step, coroutines and
-// delayed destruction, for every live object.
-using System;
+// Stand-in for the Unity engine's player loop.
 using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>Runs the frames of every live object.</summary>
+public static class Engine
 {
-    /// <summary>
-    /// Runs the frames: Start before an object's first frame, then the physics step (FixedUpdate, bodies,
-    /// OnTriggerEnter), Update, coroutines, LateUpdate, and destruction when a Destroy delay is up.
-    /// </summary>
-    public static class Engine
+    public static readonly List<GameObject> objects = new();
+    static readonly List<(MonoBehaviour owner, IEnumerator routine, float wake)> coroutines = new();
+    internal static readonly List<(GameObject target, float due)> doomed = new();
+    static readonly HashSet<(Collider, Collider)> inside = new();
+    static readonly HashSet<MonoBehaviour> started = new();
+    static int frame;
+
+    /// <summary>Clears the scene, the clock and the input.</summary>
+    public static void Reset()
     {
-        public static readonly List<GameObject> objects = new List<GameObject>();
-        static readonly List<(MonoBehaviour owner, IEnumerator routine, float wake)> coroutines = new List<(MonoBehaviour, IEnumerator, float)>();
-        static readonly List<(GameObject target, float due)> doomed = new List<(GameObject, float)>();
-        static readonly HashSet<(Collider, Collider)> inside = new HashSet<(Collider, Collider)>();
-        static int frame;
+        objects.ToList().ForEach(Kill);
+        doomed.Clear();
+        inside.Clear();
+        Time.time = frame = 0;
+        InputSystem.InputSystem.actions = InputSystem.InputActionAsset.Load();
+    }
 
-        /// <summary>
-        /// Destroys every object at once and starts the clock again, as loading a new scene does.
-        /// </summary>
-        public static void Reset()
-        {
-            foreach (GameObject go in objects.ToList()) Kill(go);
-            doomed.Clear();
-            inside.Clear();
-            frame = 0;
-            Time.time = 0;
-            InputSystem.InputSystem.actions = InputSystem.InputActionAsset.Load();
-        }
+    public static void Run(float seconds)
+    {
+        for (int n = (int)MathF.Round(seconds / Time.deltaTime); n > 0; n--) Frame();
+    }
 
-        /// <summary>
-        /// Runs the frames of the given seconds.
-        /// </summary>
-        public static void Run(float seconds)
-        {
-            for (int n = (int)MathF.Round(seconds / Time.deltaTime); n > 0; n--) Frame();
-        }
-
-        static void Frame()
-        {
-            foreach (MonoBehaviour b in All<MonoBehaviour>().Where(b => !b.started))
+    static void Frame()
+    {
+        foreach (MonoBehaviour b in All<MonoBehaviour>()) if (started.Add(b)) Send(b, "Start");
+        Each("FixedUpdate");
+        All<Rigidbody>().ForEach(body => body.Step(Time.deltaTime));
+        List<Collider> colliders = All<Collider>();
+        foreach (Collider trigger in colliders.Where(c => c.isTrigger))
+            foreach (Collider other in colliders.Where(c => !c.isTrigger))
             {
-                b.started = true;
-                Send(b, "Start");
+                Vector3 d = trigger.transform.position - other.transform.position;
+                if (new[] { d.x, d.y, d.z }.Any(a => MathF.Abs(a) >= 1)) inside.Remove((trigger, other));
+                else if (inside.Add((trigger, other))) trigger.gameObject.components.ToList().ForEach(c => Send(c, "OnTriggerEnter", other));
             }
-            foreach (MonoBehaviour b in All<MonoBehaviour>()) Send(b, "FixedUpdate");
-            foreach (Rigidbody body in All<Rigidbody>()) body.Step(Time.deltaTime);
-            Triggers();
-            foreach (MonoBehaviour b in All<MonoBehaviour>()) Send(b, "Update");
-            foreach (var c in coroutines.Where(c => c.wake <= Time.time).ToList())
-            {
-                coroutines.Remove(c);
-                Resume(c.owner, c.routine);
-            }
-            foreach (MonoBehaviour b in All<MonoBehaviour>()) Send(b, "LateUpdate");
-            foreach (var d in doomed.Where(d => d.due <= Time.time).ToList()) Kill(d.target);
-            Time.time = ++frame * Time.deltaTime;
-        }
-
-        /// <summary>
-        /// Sends OnTriggerEnter to a trigger's object once when a collider comes inside its box.
-        /// </summary>
-        static void Triggers()
+        Each("Update");
+        foreach (var c in coroutines.Where(c => c.wake <= Time.time).ToList())
         {
-            List<Collider> colliders = All<Collider>();
-            foreach (Collider trigger in colliders.Where(c => c.isTrigger))
-                foreach (Collider other in colliders.Where(c => !c.isTrigger))
-                {
-                    Vector3 d = trigger.transform.position - other.transform.position;
-                    if (MathF.Abs(d.x) >= 1 || MathF.Abs(d.y) >= 1 || MathF.Abs(d.z) >= 1) inside.Remove((trigger, other));
-                    else if (inside.Add((trigger, other)))
-                        foreach (Component c in trigger.gameObject.components.ToList()) Send(c, "OnTriggerEnter", other);
-                }
+            coroutines.Remove(c);
+            Resume(c.owner, c.routine);
         }
+        Each("LateUpdate");
+        doomed.Where(d => d.due <= Time.time).Select(d => d.target).ToList().ForEach(Kill);
+        Time.time = ++frame * Time.deltaTime;
+    }
 
-        static List<T> All<T>() => objects.SelectMany(o => o.components).OfType<T>().ToList();
+    static List<T> All<T>() => objects.SelectMany(o => o.components).OfType<T>().ToList();
 
-        /// <summary>
-        /// Calls a message on the nearest of the component's classes that declares it, private or not.
-        /// </summary>
-        internal static void Send(Component c, string message, params object[] args)
-        {
-            for (Type t = c.GetType(); t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
+    static void Each(string message) => All<MonoBehaviour>().ForEach(b => Send(b, message));
+
+    /// <summary>Calls the message on the nearest class that declares it.</summary>
+    internal static void Send(Component c, string message, params object[] args)
+    {
+        for (Type t = c.GetType(); t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
+            if (t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is MethodInfo m)
             {
-                MethodInfo m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (m == null) continue;
                 m.Invoke(c, args);
                 return;
             }
-        }
+    }
 
-        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine) => Resume(owner, routine);
+    /// <summary>Runs a coroutine to its next yield.</summary>
+    internal static void Resume(MonoBehaviour owner, IEnumerator routine)
+    {
+        if (routine.MoveNext())
+            coroutines.Add((owner, routine, Time.time + (routine.Current is WaitForSeconds w ? w.seconds : Time.deltaTime / 2)));
+    }
 
-        /// <summary>
-        /// Runs a coroutine to its next yield: null waits one frame, WaitForSeconds its seconds.
-        /// </summary>
-        static void Resume(MonoBehaviour owner, IEnumerator routine)
-        {
-            if (routine.MoveNext())
-                coroutines.Add((owner, routine, Time.time + (routine.Current is WaitForSeconds w ? w.seconds : Time.deltaTime / 2)));
-        }
-
-        internal static void Destroy(GameObject target, float delay) => doomed.Add((target, Time.time + delay));
-
-        static void Kill(GameObject go)
-        {
-            if (!objects.Remove(go)) return;
-            foreach (Component c in go.components) Send(c, "OnDisable");
-            coroutines.RemoveAll(c => c.owner.gameObject == go);
-        }
+    static void Kill(GameObject go)
+    {
+        if (!objects.Remove(go)) return;
+        go.components.ForEach(c => Send(c, "OnDisable"));
+        coroutines.RemoveAll(c => c.owner.gameObject == go);
     }
 }

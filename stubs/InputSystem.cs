@@ -1,84 +1,50 @@
-// Stand-in for Unity's Input System (UnityEngine.InputSystem): the project-wide actions read from
-// InputSystem_Actions.inputactions, and a device's part that holds values and presses buttons.
-using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Linq;
-using System.Text.Json;
+// Stand-in for Unity's Input System, with a device's part.
+using System.Text.Json.Nodes;
 
-namespace UnityEngine.InputSystem
+namespace UnityEngine.InputSystem;
+
+/// <summary>Holds the project-wide actions.</summary>
+public static class InputSystem
 {
-    /// <summary>
-    /// Entry to the project-wide actions asset.
-    /// </summary>
-    public static class InputSystem
+    public static InputActionAsset actions = InputActionAsset.Load();
+}
+
+/// <summary>An actions asset.</summary>
+public class InputActionAsset(List<InputAction> actions)
+{
+    public static InputActionAsset Load() => new(JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "InputSystem_Actions.inputactions")))["maps"]
+        .AsArray().SelectMany(map => map["actions"].AsArray()).Select(action => new InputAction((string)action["name"])).ToList());
+
+    public InputAction FindAction(string name) => actions.Find(a => a.name == name);
+}
+
+/// <summary>An action; project-wide ones start enabled.</summary>
+public class InputAction(string name)
+{
+    public readonly string name = name;
+    object value;
+    bool enabled = true;
+
+    public event Action<CallbackContext> performed;
+
+    public void Enable() => enabled = true;
+
+    public void Disable() => enabled = false;
+
+    public T ReadValue<T>() where T : struct => value is T held ? held : default;
+
+    /// <summary>The device's part: holds a value.</summary>
+    public void Hold(object held) => value = held;
+
+    /// <summary>The device's part: a press.</summary>
+    public void Press()
     {
-        public static InputActionAsset actions = InputActionAsset.Load();
+        if (enabled) performed?.Invoke(new CallbackContext { performed = true });
     }
 
-    /// <summary>
-    /// The actions of every map of the project's actions asset.
-    /// </summary>
-    public class InputActionAsset
+    /// <summary>What a callback is told.</summary>
+    public struct CallbackContext
     {
-        readonly List<InputAction> list = new List<InputAction>();
-
-        public static InputActionAsset Load()
-        {
-            InputActionAsset asset = new InputActionAsset();
-            string path = Path.Combine(AppContext.BaseDirectory, "InputSystem_Actions.inputactions");
-            using JsonDocument json = JsonDocument.Parse(File.ReadAllText(path));
-            foreach (JsonElement map in json.RootElement.GetProperty("maps").EnumerateArray())
-                foreach (JsonElement action in map.GetProperty("actions").EnumerateArray())
-                    asset.list.Add(new InputAction(action.GetProperty("name").GetString()));
-            return asset;
-        }
-
-        public InputAction FindAction(string name) => list.FirstOrDefault(a => a.name == name);
-    }
-
-    /// <summary>
-    /// One action: the value its control holds, and performed calls while it is enabled
-    /// (the project-wide actions start enabled).
-    /// </summary>
-    public class InputAction
-    {
-        public readonly string name;
-        object value;
-        bool enabled = true;
-
-        public InputAction(string name)
-        {
-            this.name = name;
-        }
-
-        public event Action<CallbackContext> performed;
-
-        public void Enable() => enabled = true;
-
-        public void Disable() => enabled = false;
-
-        public T ReadValue<T>() where T : struct => value is T held ? held : default;
-
-        /// <summary>
-        /// The device's part: holds a value on the action's control, as a stick or key held down.
-        /// </summary>
-        public void Hold(object held) => value = held;
-
-        /// <summary>
-        /// The device's part: presses the action's button.
-        /// </summary>
-        public void Press()
-        {
-            if (enabled) performed?.Invoke(new CallbackContext { performed = true });
-        }
-
-        /// <summary>
-        /// What a callback is told of the action.
-        /// </summary>
-        public struct CallbackContext
-        {
-            public bool performed;
-        }
+        public bool performed;
     }
 }

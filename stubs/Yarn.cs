@@ -1,45 +1,25 @@
-// Stand-in for Yarn Spinner's Unity runtime (Yarn.Unity): a dialogue runner that runs a node of the
-// project's Dialogue.yarn straight through, logging its lines and calling its [YarnCommand] methods.
-using System;
-using System.Globalization;
-using System.IO;
-using System.Linq;
-using System.Reflection;
+// Stand-in for Yarn Spinner's Unity runtime.
 using UnityEngine;
 
-namespace Yarn.Unity
+namespace Yarn.Unity;
+
+/// <summary>Names a dialogue command.</summary>
+[AttributeUsage(AttributeTargets.Method)]
+public class YarnCommandAttribute(string name) : Attribute
 {
-    /// <summary>
-    /// Marks a method that a dialogue's &lt;&lt;name args&gt;&gt; line calls.
-    /// </summary>
-    [AttributeUsage(AttributeTargets.Method)]
-    public class YarnCommandAttribute : Attribute
+    public readonly string name = name;
+}
+
+/// <summary>A generated variable storage.</summary>
+public interface IGeneratedVariableStorage { }
+
+/// <summary>Variables in memory.</summary>
+public class InMemoryVariableStorage : MonoBehaviour { }
+
+/// <summary>Runs a node of Dialogue.yarn straight through.</summary>
+public class DialogueRunner : MonoBehaviour
+{
+    public void StartDialogue(string nodeName)
     {
-        public readonly string name;
-
-        public YarnCommandAttribute(string name)
-        {
-            this.name = name;
-        }
-    }
-
-    /// <summary>
-    /// Marks a variable storage generated from the project's variables.
-    /// </summary>
-    public interface IGeneratedVariableStorage { }
-
-    /// <summary>
-    /// A dialogue's variables, held in memory; the project declares none yet.
-    /// </summary>
-    public class InMemoryVariableStorage : MonoBehaviour { }
-
-    /// <summary>
-    /// Runs dialogue nodes.
-    /// </summary>
-    public class DialogueRunner : MonoBehaviour
-    {
-        public void StartDialogue(string nodeName)
-        {
-        }
     }
 }
