@@ -142,10 +142,24 @@ public class GameTests
         At("(-2.09, 8.93, 49.02)", Boat);
         Play("wait 0.2");
         At("(0.00, 8.99, 51.85)", Boat);
+        Assert.Contains("Rabbit: Row out", log.ToString());
         Play("wait 0.8");
         Assert.True(Alive(0));
         Play("wait 0.2");
         Assert.False(Alive(0));
+    }
+
+    [Fact]
+    public void WaterZoneDialogueStopsTheBoatThenTheZoneFadesFreesItAtThreeSecondsAndGoesAtFour()
+    {
+        Play("Move 1", "wait 4", "Boat", "wait 1.5");
+        Assert.Equal((0, 100), (MathF.Round(Body.linearVelocity.z, 2), Body.linearDamping));
+        Assert.Equal(-17.5, Scene.Yaw(Player), 0.1);
+        Play("wait 2.5", "Boat", "wait 0.02");
+        Assert.Equal(10, Body.linearVelocity.z, 0.1);
+        Assert.True(Alive(1));
+        Play("wait 1");
+        Assert.False(Alive(1));
     }
 
     void EnterLastZone()
@@ -160,7 +174,9 @@ public class GameTests
         EnterLastZone();
         Play("wait 2.1");
         Assert.NotEqual(9.95f, scene.rabbits[1].transform.position.y);
+        Assert.DoesNotContain("Rabbit:", log.ToString());
         Play("wait 1");
+        Assert.Contains("Rabbit: Is the boat", log.ToString());
         Play("wait 15.8");
         Assert.Equal(0, Alpha, 0.05);
         Play("wait 2.5");
