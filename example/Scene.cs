@@ -55,7 +55,11 @@ public class Scene
                 player.LookAt(rabbits[0].transform);
             })), ("TriggerEnter", Event(() => boat.CanMove = player.CanLook = true))),
             Zone("Last", "Last", 8.5f, 75, ("nodeName", "Last"), ("DialogueEnter", Event(() => fade.GoOnlyFade(1))),
-                ("LastEnter", Event(() => Array.ForEach(rabbits, r => r.StartJumping(2)))))
+                ("LastEnter", Event(() =>
+                {
+                    Array.ForEach(rabbits, r => r.StartJumping(2));
+                    boat.GoTon = true;
+                })))
         };
 
         TriggerZone Zone(string name, string tag, float y, float z, params (string, object)[] fields)

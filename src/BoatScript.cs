@@ -18,7 +18,7 @@ public class BoatScript : PlayerScript
     float x;
 
     bool goTon;
-    public bool GoTon { get { return goTon; } private set { goTon = value; } }
+    public bool GoTon { get { return goTon; } set { goTon = value; } }
 
     void Awake()
     {

@@ -186,4 +186,15 @@ public class GameTests
         Play("wait 2");
         Assert.False(Alive(2));
     }
+
+    [Fact]
+    public void BoatSinksHalfADegreeASecondOnceInTheLastZoneAndStopsAtMinusTwenty()
+    {
+        EnterLastZone();
+        Play("wait 20");
+        Assert.Equal(-10, Scene.Pitch(Boat), 0.1);
+        Play("wait 30");
+        Assert.Equal(-20, Scene.Pitch(Boat), 0.01);
+        Assert.False(scene.boat.GoTon);
+    }
 }
