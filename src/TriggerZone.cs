@@ -19,10 +19,10 @@ public class TriggerZone : MonoBehaviour
     bool isDialogue;
     bool isLast;
     bool isL;
+    bool entered;
 
     /// <summary>
-    /// Static flag shared by all zones: every enabled zone's Update sees it, but the first to run
-    /// clears it.
+    /// Static flag shared by all zones: the entered dialogue zone takes it.
     /// </summary>
     static bool HasDialogueEnded;
 
@@ -35,6 +35,8 @@ public class TriggerZone : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
+        if (entered) return;
+        entered = true;
         if (isLast)
         {
             LastEnter?.Invoke();
@@ -74,7 +76,7 @@ public class TriggerZone : MonoBehaviour
 
     void Update()
     {
-        if (HasDialogueEnded)
+        if (HasDialogueEnded && isDialogue && entered)
         {
             Debug.Log("Go");
             HasDialogueEnded = false;

@@ -9,7 +9,6 @@ public class Object
 {
     public string name;
 
-    /// <summary>Destroys a game object in t seconds.</summary>
     public static void Destroy(Object obj, float t = 0) => Engine.doomed.Add(((GameObject)obj, Time.time + t));
 }
 

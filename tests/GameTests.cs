@@ -160,6 +160,10 @@ public class GameTests
         Assert.True(Alive(1));
         Play("wait 1");
         Assert.False(Alive(1));
+        scene = new Scene();
+        Player.position = scene.zones[1].transform.position;
+        Play("wait 4.1");
+        Assert.True(Alive(0) && !Alive(1));
     }
 
     void EnterLastZone()
