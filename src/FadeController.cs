@@ -33,11 +33,10 @@ public class FadeController : MonoBehaviour
         {
             t = Mathf.Clamp01(t);
             image.color = new Color(0, 0, 0, t / fadeTime);
-            // Because the loop exits before drawing t >= 1, alpha may end just below 1 or above 0
-            // unless the final frame lands exactly.
             yield return null;
             t += Time.deltaTime;
         }
+        image.color = new Color(0, 0, 0, 1);
 
         yield return new WaitForSeconds(time);
 
@@ -49,6 +48,7 @@ public class FadeController : MonoBehaviour
             yield return null;
             t += Time.deltaTime;
         }
+        image.color = new Color(0, 0, 0, 0);
     }
 
     IEnumerator Fade(float time)
@@ -62,5 +62,6 @@ public class FadeController : MonoBehaviour
             yield return null;
             t += Time.deltaTime;
         }
+        image.color = new Color(0, 0, 0, 1);
     }
 }

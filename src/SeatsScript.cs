@@ -6,12 +6,13 @@ using UnityEngine;
 public class SeatsScript : MonoBehaviour
 {
     /// <summary>
-    /// Only three slots are tracked, so more than three children overruns the array.
+    /// One mark per child slot; 1 once taken.
     /// </summary>
     int[] free = new int[3];
 
     public void Seat(Transform pas)
     {
+        System.Array.Resize(ref free, transform.childCount);
         for (int i = 0; i < transform.childCount; i++)
         {
             // When every slot is full, the passenger is left where it is.
