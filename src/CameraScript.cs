@@ -23,12 +23,10 @@ public class CameraScript : MonoBehaviour
 
     void Start()
     {
-        PlayerScript _plr = GetComponentInParent<PlayerScript>();
         // Sensitivity is read once, so changes to Sens after Start are not picked up.
-        sens = _plr.Sens;
+        sens = plr.Sens;
     }
 
-    // Update is called once per frame
     void LateUpdate()
     {
         if (plr.CanLook) LookX();

@@ -21,7 +21,7 @@ public class PlayerScript : MonoBehaviour
 
     bool canMove = true;
     bool canLook = true;
-    public float Sens { get { return sens; } private set { } }
+    public float Sens { get { return sens; } }
 
     public bool CanMove { get { return canMove; } set { canMove = value; } }
     public bool CanLook { get { return canLook; } set { canLook = value; } }
