@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -25,7 +24,7 @@ public class Rabbit : MonoBehaviour
         if (goJump)
         {
             J();
-            Debug.Log(gameObject.name + " " + goJump.ToString());
+            Debug.Log(gameObject.name + " " + goJump);
         }
     }
 
@@ -50,7 +49,7 @@ public class Rabbit : MonoBehaviour
         {
             // Fall uses sp/3, three times the rise rate.
             y -= Time.deltaTime / (sp / 3);
-            jumpPerfomed = jump.y <= stP.y ? false : true;
+            jumpPerfomed = jump.y > stP.y;
         }
         transform.position = jump;
     }

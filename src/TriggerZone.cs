@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using Yarn.Unity;
@@ -28,8 +27,8 @@ public class TriggerZone : MonoBehaviour
 
     void Start()
     {
-        isDialogue = gameObject.CompareTag("Dialogue") ? true : false;
-        isLast = gameObject.CompareTag("Last") ? true : false;
+        isDialogue = gameObject.CompareTag("Dialogue");
+        isLast = gameObject.CompareTag("Last");
         isL = isLast;
     }
 
