@@ -101,7 +101,7 @@ public class BoatScript : PlayerScript
     }
 
     [YarnCommand("stopBoat")]
-    public void BoatOnOff()
+    public void StopBoat()
     {
         // Heavy drag brings the boat to rest within a few physics steps without zeroing velocity
         // directly.

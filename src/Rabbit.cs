@@ -7,7 +7,7 @@ using UnityEngine;
 public class Rabbit : MonoBehaviour
 {
     bool goJump;
-    bool jumpPerfomed;
+    bool jumpPerformed;
 
     Vector3 stP, enP;
 
@@ -23,12 +23,12 @@ public class Rabbit : MonoBehaviour
     {
         if (goJump)
         {
-            J();
+            Hop();
             Debug.Log(gameObject.name + " " + goJump);
         }
     }
 
-    void J()
+    void Hop()
     {
         float sp = 7;
 
@@ -39,17 +39,17 @@ public class Rabbit : MonoBehaviour
         newY = Mathf.Clamp(newY, stP.y, enP.y);
 
         Vector3 jump = new Vector3(pos.x, newY, pos.z);
-        if (!jumpPerfomed)
+        if (!jumpPerformed)
         {
             // Rise rate grows by 1/7 per second each second, so the climb accelerates.
             y += Time.deltaTime / sp;
-            jumpPerfomed = jump.y >= enP.y;
+            jumpPerformed = jump.y >= enP.y;
         }
         else
         {
             // Fall uses sp/3, three times the rise rate.
             y -= Time.deltaTime / (sp / 3);
-            jumpPerfomed = jump.y > stP.y;
+            jumpPerformed = jump.y > stP.y;
         }
         transform.position = jump;
     }

@@ -17,7 +17,7 @@ public class TriggerZone : MonoBehaviour
 
     bool isDialogue;
     bool isLast;
-    bool isL;
+    bool lastDialoguePending;
     bool entered;
 
     /// <summary>
@@ -29,7 +29,7 @@ public class TriggerZone : MonoBehaviour
     {
         isDialogue = gameObject.CompareTag("Dialogue");
         isLast = gameObject.CompareTag("Last");
-        isL = isLast;
+        lastDialoguePending = isLast;
     }
 
     void OnTriggerEnter(Collider other)
@@ -96,9 +96,9 @@ public class TriggerZone : MonoBehaviour
         yield return new WaitForSeconds(t);
         e?.Invoke();
         // For the last zone, only the first delayed invoke also starts the dialogue.
-        if (isL) 
+        if (lastDialoguePending) 
         {
-            isL = false;
+            lastDialoguePending = false;
             dialogueRunner.StartDialogue(nodeName);
         }
         // A zone with this name starts its dialogue after every delayed invoke.
